@@ -1,0 +1,18 @@
+using Ixtetor.Vcp.Modularity;
+
+namespace EvreVex.Vcp.Sms
+{
+    /// <summary>
+    /// Registers the logging-only provider by default, so one provider is always in the list.
+    /// </summary>
+    public class VcpSmsAbstractionsModule : VcpModule
+    {
+        public override void ConfigureServices(ServiceConfigurationContext context)
+        {
+            Configure<VcpSmsOptions>(options =>
+            {
+                options.Providers.Add<LoggerSmsProvider>();
+            });
+        }
+    }
+}
