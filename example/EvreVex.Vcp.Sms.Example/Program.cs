@@ -1,0 +1,48 @@
+using System.Threading.Tasks;
+
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
+
+using Ixtetor.Vcp.Modularity;
+
+using EvreVex.Vcp.Sms.ConfigurationStore;
+
+namespace EvreVex.Vcp.Sms.Example
+{
+    /// <summary>
+    /// Sends the text in the second argument to the phone number in the first, through the module.
+    /// </summary>
+    public static class Program
+    {
+        public static async Task Main(string[] args)
+        {
+            var services = new ServiceCollection();
+            services.AddLogging(builder => builder.AddConsole());
+            services.AddVcpModule<VcpSmsAbstractionsModule>();
+            services.Configure<VcpDefaultSmsProviderStoreOptions>(options =>
+            {
+                options.Providers.Configure("Logger", provider => provider.PhoneNumberPattern = PhoneNumberHelper.YemeniPhoneNumberFullPattern);
+            });
+            using var serviceProvider = services.BuildServiceProvider();
+
+            var message = new SmsMessage(args[0].FixedYemeniPhoneNumber(), args[1]);
+            var store = serviceProvider.GetRequiredService<ISmsProviderStore>();
+            var smsOptions = serviceProvider.GetRequiredService<IOptions<VcpSmsOptions>>().Value;
+            foreach (var providerName in await store.ResolveAsync(message))
+            {
+                foreach (var providerType in smsOptions.GetProviders())
+                {
+                    var smsProvider = (ISmsProvider)serviceProvider.GetRequiredService(providerType);
+                    if (smsProvider.Name == providerName && await smsProvider.CanSendAsync(message))
+                    {
+                        await smsProvider.Initial(await store.FindAsync(providerName));
+                        await smsProvider.SendAsync(message);
+                        return;
+                    }
+                }
+            }
+            throw new SmsProviderMissingException(message.PhoneNumber);
+        }
+    }
+}
