@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 
 using Microsoft.Extensions.DependencyInjection;
@@ -28,13 +29,14 @@ namespace EvreVex.Vcp.Sms.Example
 
             var message = new SmsMessage(args[0].FixedYemeniPhoneNumber(), args[1]);
             var store = serviceProvider.GetRequiredService<ISmsProviderStore>();
-            var smsOptions = serviceProvider.GetRequiredService<IOptions<VcpSmsOptions>>().Value;
+            var smsProviders = serviceProvider.GetRequiredService<IOptions<VcpSmsOptions>>().Value.GetProviders()
+                .Select(providerType => (ISmsProvider)serviceProvider.GetRequiredService(providerType))
+                .ToList();
             foreach (var providerName in await store.ResolveAsync(message))
             {
-                foreach (var providerType in smsOptions.GetProviders())
+                foreach (var smsProvider in smsProviders.Where(p => p.Name == providerName))
                 {
-                    var smsProvider = (ISmsProvider)serviceProvider.GetRequiredService(providerType);
-                    if (smsProvider.Name == providerName && await smsProvider.CanSendAsync(message))
+                    if (await smsProvider.CanSendAsync(message))
                     {
                         await smsProvider.Initial(await store.FindAsync(providerName));
                         await smsProvider.SendAsync(message);
