@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Ixtetor.Vcp;
+using Volo.Abp;
 
 namespace EvreVex.Vcp.Sms
 {

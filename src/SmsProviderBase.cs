@@ -6,7 +6,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 
-using Ixtetor.Vcp.DependencyInjection;
+using Volo.Abp.DependencyInjection;
 
 namespace EvreVex.Vcp.Sms
 {
@@ -21,7 +21,7 @@ namespace EvreVex.Vcp.Sms
 
         public abstract string Name { get; }
         public abstract string PhoneNumberPattern { get; }
-        public IVcpLazyServiceProvider LazyServiceProvider { get; set; }
+        public IAbpLazyServiceProvider LazyServiceProvider { get; set; }
 
         protected ILoggerFactory LoggerFactory => LazyServiceProvider.LazyGetRequiredService<ILoggerFactory>();
 

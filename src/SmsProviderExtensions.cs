@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-using Ixtetor.Vcp;
+using Volo.Abp;
 
 namespace EvreVex.Vcp.Sms
 {

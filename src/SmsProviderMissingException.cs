@@ -1,8 +1,8 @@
 using System;
 
-using Ixtetor.Vcp;
-using Ixtetor.Vcp.ExceptionHandling;
-using Ixtetor.Vcp.Logging;
+using Volo.Abp;
+using Volo.Abp.ExceptionHandling;
+using Volo.Abp.Logging;
 
 using Microsoft.Extensions.Logging;
 
@@ -12,7 +12,7 @@ namespace EvreVex.Vcp.Sms
     /// Raised when no provider is found for a phone number; by default it is logged as a warning.
     /// </summary>
     [Serializable]
-    public class SmsProviderMissingException : VcpException, IHasErrorCode, IHasErrorDetails, IHasLogLevel
+    public class SmsProviderMissingException : AbpException, IHasErrorCode, IHasErrorDetails, IHasLogLevel
     {
         public string Code { get; set; }
         public string Details { get; set; }
@@ -48,7 +48,7 @@ namespace EvreVex.Vcp.Sms
         }
 
         /// <summary>
-        /// Set arbitrary data property to the <see cref="VcpException.Data"/>.
+        /// Set arbitrary data property to the <see cref="AbpException.Data"/>.
         /// </summary>
         public SmsProviderMissingException WithData(string name, object value)
         {

@@ -1,9 +1,9 @@
 using System;
 using Microsoft.Extensions.Logging;
 
-using Ixtetor.Vcp;
-using Ixtetor.Vcp.ExceptionHandling;
-using Ixtetor.Vcp.Logging;
+using Volo.Abp;
+using Volo.Abp.ExceptionHandling;
+using Volo.Abp.Logging;
 
 namespace EvreVex.Vcp.Sms
 {
@@ -11,7 +11,7 @@ namespace EvreVex.Vcp.Sms
     /// Raised when a send fails; it carries an optional code, details and log level.
     /// </summary>
     [Serializable]
-    public class SmsSendException : VcpException, IHasErrorCode, IHasErrorDetails, IHasLogLevel
+    public class SmsSendException : AbpException, IHasErrorCode, IHasErrorDetails, IHasLogLevel
     {
         public string Code { get; set; }
         public string Details { get; set; }
@@ -34,7 +34,7 @@ namespace EvreVex.Vcp.Sms
         }
 
         /// <summary>
-        /// Set arbitrary data property to the <see cref="VcpException.Data"/>.
+        /// Set arbitrary data property to the <see cref="AbpException.Data"/>.
         /// </summary>
         public SmsSendException WithData(string name, object value)
         {

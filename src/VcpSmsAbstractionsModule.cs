@@ -1,11 +1,11 @@
-using Ixtetor.Vcp.Modularity;
+using Volo.Abp.Modularity;
 
 namespace EvreVex.Vcp.Sms
 {
     /// <summary>
     /// Registers the logging-only provider by default, so one provider is always in the list.
     /// </summary>
-    public class VcpSmsAbstractionsModule : VcpModule
+    public class VcpSmsAbstractionsModule : AbpModule
     {
         public override void ConfigureServices(ServiceConfigurationContext context)
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Ixtetor.Vcp.Collections;
+using Volo.Abp.Collections;
 
 namespace EvreVex.Vcp.Sms
 {

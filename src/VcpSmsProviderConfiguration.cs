@@ -1,4 +1,4 @@
-using Ixtetor.Vcp.ObjectExtending;
+using Volo.Abp.ObjectExtending;
 
 namespace EvreVex.Vcp.Sms
 {

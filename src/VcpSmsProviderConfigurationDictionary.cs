@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Ixtetor.Vcp;
+using Volo.Abp;
 
 namespace EvreVex.Vcp.Sms
 {

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
-using Ixtetor.Vcp.Modularity;
+using Volo.Abp;
 
 using EvreVex.Vcp.Sms.ConfigurationStore;
 
@@ -20,12 +20,13 @@ namespace EvreVex.Vcp.Sms.Example
         {
             var services = new ServiceCollection();
             services.AddLogging(builder => builder.AddConsole());
-            services.AddVcpModule<VcpSmsAbstractionsModule>();
+            var application = services.AddApplication<VcpSmsAbstractionsModule>(options => options.UsePropertyInjection());
             services.Configure<VcpDefaultSmsProviderStoreOptions>(options =>
             {
                 options.Providers.Configure("Logger", provider => provider.PhoneNumberPattern = PhoneNumberHelper.YemeniPhoneNumberFullPattern);
             });
             using var serviceProvider = services.BuildServiceProvider();
+            application.Initialize(serviceProvider);
 
             var message = new SmsMessage(args[0].FixedYemeniPhoneNumber(), args[1]);
             var store = serviceProvider.GetRequiredService<ISmsProviderStore>();

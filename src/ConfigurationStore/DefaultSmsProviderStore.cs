@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using Microsoft.Extensions.Options;
 
-using Ixtetor.Vcp.DependencyInjection;
+using Volo.Abp.DependencyInjection;
 
 namespace EvreVex.Vcp.Sms.ConfigurationStore
 {

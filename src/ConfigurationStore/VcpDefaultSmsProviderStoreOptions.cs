@@ -1,6 +1,5 @@
+using System;
 using System.Linq;
-
-using Ixtetor.Vcp;
 
 namespace EvreVex.Vcp.Sms.ConfigurationStore
 {

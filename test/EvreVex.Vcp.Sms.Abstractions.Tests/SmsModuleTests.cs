@@ -7,8 +7,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
-using Ixtetor.Vcp.DependencyInjection;
-using Ixtetor.Vcp.Modularity;
+using Volo.Abp.DependencyInjection;
+using Volo.Abp;
 
 using EvreVex.Vcp.Sms.ConfigurationStore;
 using Xunit;
@@ -28,10 +28,12 @@ namespace EvreVex.Vcp.Sms
         {
             var services = new ServiceCollection();
             beforeModule?.Invoke(services);
-            services.AddVcpModule<VcpSmsAbstractionsModule>();
+            var application = services.AddApplication<VcpSmsAbstractionsModule>(options => options.UsePropertyInjection());
             services.AddLogging(builder => builder.AddProvider(logs));
             services.Configure(configureStore ?? (options => { }));
-            return services.BuildServiceProvider();
+            var provider = services.BuildServiceProvider();
+            application.Initialize(provider);
+            return provider;
         }
 
         [Fact]
@@ -99,7 +101,7 @@ namespace EvreVex.Vcp.Sms
         public async Task SendAsyncLogsAndRethrowsFailure()
         {
             using var provider = BuildServiceProvider();
-            var smsProvider = new FailingSmsProvider { LazyServiceProvider = provider.GetRequiredService<IVcpLazyServiceProvider>() };
+            var smsProvider = new FailingSmsProvider { LazyServiceProvider = provider.GetRequiredService<IAbpLazyServiceProvider>() };
 
             var thrown = await Assert.ThrowsAsync<SmsSendException>(() => smsProvider.SendAsync(new SmsMessage(PhoneNumber, "Hi")));
 
