@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Volo.Abp;
-
 namespace EvreVex.Vcp.Sms
 {
     public class VcpSmsProviderConfigurationDictionary : Dictionary<string, VcpSmsProviderConfiguration>

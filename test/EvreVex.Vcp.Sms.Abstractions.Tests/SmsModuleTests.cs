@@ -7,8 +7,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
-using Volo.Abp.DependencyInjection;
 using Volo.Abp;
+using Volo.Abp.DependencyInjection;
 
 using EvreVex.Vcp.Sms.ConfigurationStore;
 using Xunit;
